@@ -102,6 +102,7 @@ public static class Scenes {
 		GameplayScript gameplay = Make ("Gameplay").AddComponent<GameplayScript> ();
 		gameplay.GameButtons = new[] { Make ("Left"), Make ("Right"), Make ("Steering") };
 		gameplay.TimeText = MakeText ("Time");
+		gameplay.TimeText.text = "1 : 30";
 		gameplay.LevelTime = 90;
 		gameplay.GameCompleteDialog = Make ("CompleteDialog", null, false);
 		gameplay.GameCompleteDialog.AddComponent<GameCompleteScript> ();

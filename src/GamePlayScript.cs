@@ -47,11 +47,14 @@ public class GameplayScript : MonoBehaviour {
 
 	void Start () {
 		isGameComplete = false;
+		isGameStarted = false;
 		currentTime = LevelTime;
 		int currentlevel = PlayerPrefs.GetInt ("CurrentLevel", 0);
 		print ("currentlevel = " + currentlevel);
 		int myCar = PlayerPrefs.GetInt ("SelectedBus");
 		print ("myCar = " + myCar);
+		vehicles.transform.GetChild (myCar - 1).gameObject.SetActive (true);
+		SetLevel (myCar - 1, currentlevel - 1);
 	}
 
 

@@ -65,14 +65,10 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes the "carN" keys, while lock checks here read "BusNStatus"; this method does not touch
-	/// those.
+	/// Marks every bus owned in the "BusNStatus" keys that the lock checks read.
 	/// </summary>
 	public void UnLockEveryThing(){
-		PlayerPrefs.SetInt ("car1", 1);
-		PlayerPrefs.SetInt ("car2", 1);
-		PlayerPrefs.SetInt ("car3", 1);
-		PlayerPrefs.SetInt ("car4", 1);
+		Cheat ();
 		if (UnlockAllBtn) {
 			UnlockAllBtn.SetActive (false);
 		}
