@@ -128,6 +128,7 @@ public static class Scenes {
 		gameplay.parkingpoint = parking.gameObject;
 		parking.particlecColor = new[] { Make ("Particles", parking.gameObject).AddComponent<ParticleSystem> () };
 		parking.parkingImage = Make ("ParkingFill", null, false).AddComponent<Image> ();
+		parking.parkingImage.fillAmount = 0;
 
 		ObjectiveDialogScript objective = Make ("ObjectiveDialog").AddComponent<ObjectiveDialogScript> ();
 		objective.ObjectiveDialog = objective.gameObject;
