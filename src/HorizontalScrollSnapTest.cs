@@ -53,6 +53,11 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 		StoreEvents.OnItemPurchased += onItemPurchased;
 	}
 
+	private void OnDestroy() {
+		StoreEvents.OnSoomlaStoreInitialized -= onSoomlaStoreInitialized;
+		StoreEvents.OnItemPurchased -= onItemPurchased;
+	}
+
 	public void onSoomlaStoreInitialized(){
 		if (StoreInventory.GetItemBalance(SoomlaIAPScript.NO_ADS_LIFETIME_PRODUCT_ID) > 0) {
 			UnLockEveryThing ();

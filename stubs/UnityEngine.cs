@@ -392,10 +392,13 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// The old scene's objects and pending Invokes go; the new scene is built, awoken and
-		/// started before any input reaches it.
+		/// The old scene's scripts get OnDestroy, then its objects and pending Invokes go; the new
+		/// scene is built, awoken and started before any input reaches it.
 		/// </summary>
 		static void Load () {
+			foreach (MonoBehaviour behaviour in objects.SelectMany (o => o.components.OfType<MonoBehaviour> ()).Where (b => b.awoken).ToList ()) {
+				Call (behaviour, "OnDestroy");
+			}
 			Application.loadedLevel = pendingLoad;
 			Application.loadedLevelName = scenes[pendingLoad].name;
 			pendingLoad = -1;

@@ -76,6 +76,17 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void UnlockAllAfterComingBackLeavesTheLeftScreenAlone () {
+		Run ("load BusSelection");
+		GameObject leftButton = GameObject.Find ("UnlockAll");
+		Run ("load MainMenu", "load BusSelection");
+		StoreInventory.PayNextPurchase ();
+		Run (Garage + "UnlockAllButtonClicked");
+		Assert.True (leftButton.activeSelf);
+		Assert.False (Active ("UnlockAll"));
+	}
+
+	[Fact]
 	public void LevelPlacesTheChosenBusAndStartsOnOk () {
 		PlayerPrefs.SetInt ("SelectedBus", 3);
 		PlayerPrefs.SetInt ("CurrentLevel", 2);
