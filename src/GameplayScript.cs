@@ -158,7 +158,6 @@ public class GameplayScript : MonoBehaviour {
 	/// </summary>
 	public void ShowGameComplete() {
 		GameObject.Find("PleaseWait").transform.GetComponent<Image>().enabled = false;	
-		int mode = PlayerPrefs.GetInt("ModeSelection");
 		int totalLevels = PlayerPrefs.GetInt("totalLevels",1);
 		// The default of 1 here differs from the 0 used in Start for the same key.
 		int currentLevel = PlayerPrefs.GetInt ("CurrentLevel", 1);

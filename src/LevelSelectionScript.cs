@@ -27,7 +27,6 @@ public class LevelSelectionScript : MonoBehaviour {
 
 	public void LevelButtonClicked(int level) {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
-		int mode = PlayerPrefs.GetInt ("ModeSelection");
 		PlayerPrefs.SetInt ("CurrentLevel", level);
 		GameObject.Find ("Loading").GetComponent<Image> ().enabled = true;	
 		// Scene names must follow "Level N" with the same number the button passes.
