@@ -13,7 +13,7 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 	public GameObject stage;
 	public RectTransform center;
 	public GameObject[] Buses;
-	private int minbuttonNum;
+	private int shownBusIndex;
 
 	public GameObject watchVideoButton;
 	public Text UserCashText;
@@ -96,7 +96,7 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 	}
 
 	void Start() {
-		minbuttonNum = 0;
+		shownBusIndex = 0;
 		anim.SetTrigger ("ZoomIn");
 		usercash.text = " "  + PlayerPrefs.GetInt ("UserCash", 0);
 		// Bus 1 defaults to owned (1); the others default to locked (0).
@@ -131,7 +131,7 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 		int currentLevel = PlayerPrefs.GetInt("CurrentLevel");
 		int totalLevels = PlayerPrefs.GetInt ("TotalLevels", 10);
 		LevelCompletedText.text = "" + currentLevel + "/" + totalLevels + "";
-		Buses[minbuttonNum].SetActive(true);
+		Buses[shownBusIndex].SetActive(true);
 		if (Advertisement.IsReady()) {
 			watchVideoButton.SetActive(true);
 		} else {
@@ -148,7 +148,7 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 			Application.Quit();
 		}  
 		// Both the shown bus and the stage spin at rotationSpeed degrees per second.
-		Buses[minbuttonNum].transform.Rotate(0, rotationSpeed * Time.deltaTime, 0);
+		Buses[shownBusIndex].transform.Rotate(0, rotationSpeed * Time.deltaTime, 0);
 		stage.transform.Rotate(0, rotationSpeed * Time.deltaTime, 0);
 	}
 
@@ -163,15 +163,15 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 	/// </summary>
 	public void LeftButtonDown() {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
-		minbuttonNum--;
+		shownBusIndex--;
 		isButtonClicked = false;
-		if (minbuttonNum < 0) {
-			minbuttonNum =  4;
+		if (shownBusIndex < 0) {
+			shownBusIndex =  4;
 		}
 		hideallBuses();
 
-		Buses[minbuttonNum].SetActive(true);
-		BusStatus (minbuttonNum + 1);
+		Buses[shownBusIndex].SetActive(true);
+		BusStatus (shownBusIndex + 1);
 	}
 
 	/// <summary>
@@ -179,15 +179,15 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 	/// </summary>
 	public void RightButtonDown() {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
-		minbuttonNum++;
+		shownBusIndex++;
 
-		if (minbuttonNum > 4) {
-			minbuttonNum =  0;
+		if (shownBusIndex > 4) {
+			shownBusIndex =  0;
 		}
 		hideallBuses();
-		Buses[minbuttonNum].SetActive(true);
+		Buses[shownBusIndex].SetActive(true);
 		isButtonClicked = false;
-		BusStatus (minbuttonNum + 1);
+		BusStatus (shownBusIndex + 1);
 	}
 
 	/// <summary>
@@ -253,11 +253,11 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 
 	public void SelectButtonClicked() {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
-		int status = PlayerPrefs.GetInt ("Bus" + (minbuttonNum + 1) + "Status");
+		int status = PlayerPrefs.GetInt ("Bus" + (shownBusIndex + 1) + "Status");
 		// Bus index 0 can always be selected, whatever its stored status.
-		if (status == 1 || minbuttonNum == 0) {
-			print ("playButtonClicked and bus " + minbuttonNum);
-			PlayerPrefs.SetInt ("SelectedBus", minbuttonNum + 1);
+		if (status == 1 || shownBusIndex == 0) {
+			print ("playButtonClicked and bus " + shownBusIndex);
+			PlayerPrefs.SetInt ("SelectedBus", shownBusIndex + 1);
 			GameObject.Find ("Loading").GetComponent<Image> ().enabled = true;
 			// The interstitial is requested before the scene load at 1.5s.
 			Invoke ("AdsCalling", 0.5f);
@@ -275,11 +275,11 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 
 	public void UnlockedButtonClicked() {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
-		print ("unlocked Clicked" + busPrices[minbuttonNum + 1 - 2]);
+		print ("unlocked Clicked" + busPrices[shownBusIndex + 1 - 2]);
 		int usercash = PlayerPrefs.GetInt ("UserCash", 0);
-		// Price index is minbuttonNum - 1, so this must only be reachable for buses 2 to 5; index
+		// Price index is shownBusIndex - 1, so this must only be reachable for buses 2 to 5; index
 		// 0 would give -1.
-		if (usercash >= busPrices [minbuttonNum + 1 - 2]) {
+		if (usercash >= busPrices [shownBusIndex + 1 - 2]) {
 			BuyDialog.SetActive (true);
 			HideLockedButtons ();
 		} else {
@@ -308,9 +308,9 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
 		BuyDialog.SetActive (false);
 		// Ownership and the lowered cash are written together and saved at once.
-		PlayerPrefs.SetInt ("Bus" + (minbuttonNum + 1) + "Status", 1);
+		PlayerPrefs.SetInt ("Bus" + (shownBusIndex + 1) + "Status", 1);
 		int userCashAmount = PlayerPrefs.GetInt ("UserCash");
-		userCashAmount -= busPrices[minbuttonNum + 1 - 2];
+		userCashAmount -= busPrices[shownBusIndex + 1 - 2];
 		PlayerPrefs.SetInt ("UserCash",userCashAmount);
 		PlayerPrefs.Save();
 		usercash.text = "" + userCashAmount + "";
