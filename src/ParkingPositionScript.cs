@@ -56,7 +56,7 @@ public class ParkingPositionScript : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other) {
 		// The gameComplete check stops re-entry after the win from restarting the fill.
-		if (other.GetComponentInChildren<Collider>().tag.Equals("Player") && !gameComplete) {
+		if (other.tag.Equals("Player") && !gameComplete) {
 			isInParkingPosition = true;
 			parkingImage.gameObject.SetActive(true);	
 			FindObjectOfType<VehicleCameraController> ().smoothFollowSettings.followVelocity = false;
@@ -65,7 +65,7 @@ public class ParkingPositionScript : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other) {
-		if (other.GetComponent<Collider>().tag.Equals("Player")) {
+		if (other.tag.Equals("Player")) {
 			isInParkingPosition = false;
 			// Leaving resets progress, so the two seconds must be continuous.
 			parkingImage.fillAmount = 0f;
@@ -75,7 +75,7 @@ public class ParkingPositionScript : MonoBehaviour {
 
 	void colorChange(){
 		for (int i = 0; i < particlecColor.Length; i++) {
-			particlecColor [i].GetComponent<ParticleSystem> ().startColor = new Color (0, 255, 255, 255);
+			particlecColor [i].startColor = new Color (0, 255, 255, 255);
 		}
 	}
 }

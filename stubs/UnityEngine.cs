@@ -76,13 +76,6 @@ namespace UnityEngine {
 		public T GetComponent<T> () {
 			return gameObject.GetComponent<T> ();
 		}
-
-		/// <summary>
-		/// Itself first, then its active children, depth first.
-		/// </summary>
-		public T GetComponentInChildren<T> () {
-			return new[] { GetComponent<T> () }.Concat (transform.children.Where (c => c.gameObject.activeInHierarchy).Select (c => c.GetComponentInChildren<T> ())).FirstOrDefault (c => c != null);
-		}
 	}
 
 	public class Behaviour : Component {
